@@ -1,0 +1,34 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Progress : MonoBehaviour
+{
+
+	// Public variables
+	public Sprite activeImage;
+	public Sprite disabledImage;
+
+	// Private variables
+	private Image[] images;
+
+	void Awake()
+	{
+		// This also picks up an Image on this object itself, and fixes the order used by
+		// SetPosition.
+		images = gameObject.GetComponentsInChildren<Image>();
+	}
+
+	public void SetPosition(float value)
+	{
+		int i;
+
+		// value is a 0 to 1 fraction. With 10 images, 0.55 activates the first 5.
+		int images2render = Mathf.FloorToInt(value * images.Length);
+
+		for(i = 0; i < images2render; i++)
+		{
+			Image image = images[i];
+			image.sprite = activeImage;
+		}
+	}
+}
