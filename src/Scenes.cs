@@ -1,0 +1,177 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Audio;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+/// <summary>
+/// The start. A Unity game is started by its scenes; here each scene is a builder that creates its
+/// objects and components, sets the values the inspector holds and wires each button to its handler.
+/// They are registered in build order.
+/// </summary>
+public static class Scenes {
+
+	static readonly Color[] dotColours = {
+		new Color (0.95f, 0.33f, 0.38f), new Color (0.22f, 0.6f, 0.95f), new Color (0.35f, 0.8f, 0.45f), new Color (1f, 0.78f, 0.2f)
+	};
+	static readonly Color transparent = new Color (1, 1, 1, 0);
+
+	public static void Register () {
+		Engine.Register ("Splash", Splash);
+		Engine.Register ("MainMenu", MainMenu);
+	}
+
+	static void Splash () {
+		Cam ();
+		GameObject canvas = Ui ("Canvas");
+		SplashScreenManager splash = canvas.AddComponent<SplashScreenManager> ();
+		splash.tallatecLogoImage = Img (canvas, "Logo", "studio logo");
+		GameObject circles = Ui ("Circles", canvas, false);
+		splash.animation = circles.AddComponent<DotsSpinningAnimation> ();
+		splash.memdotCirclesImage = circles.GetComponent<Image> ();
+		splash.memdotCirclesImage.sprite = new Sprite ("circles");
+		splash.memdotCircleGameObject = circles;
+		canvas.AddComponent<LanguageChooser> ();
+	}
+
+	static void MainMenu () {
+		Cam ();
+		// The game controller comes first, so that its Start runs before the menu's.
+		GameObject controller = new GameObject ("GameManager");
+		GameManager game = controller.AddComponent<GameManager> ();
+		GameObject prefabs = Obj ("Prefabs", controller, false);
+		game.dots = Array.ConvertAll (dotColours, colour => DotPrefab (prefabs, colour));
+		game.hands = new[] { Hand (prefabs, "Hand", 0), Hand (prefabs, "HandRight", 1) };
+		game.highscoreCharacters = new[] { SpriteObject (prefabs, "HighscoreCharacter1"), SpriteObject (prefabs, "HighscoreCharacter2") };
+		game.highscoreBackground = new Color (1f, 0.85f, 0.3f);
+		RandomText praise = controller.AddComponent<RandomText> ();
+		praise.randomPositive01 = new[] { "Praise01", "Praise02", "Praise03" };
+		praise.randomPositive02 = new[] { "Praise04", "Praise05", "Praise06" };
+		GameCenter gameCenter = controller.AddComponent<GameCenter> ();
+		controller.AddComponent<GPGscript> ().leaderboardID = gameCenter.leaderboardID;
+		new GameObject ("ScoreKeeper").AddComponent<ScoreKeeper> ();
+		GameObject ads = new GameObject ("Ads");
+		ads.AddComponent<AdsSingleton> ();
+		ads.AddComponent<ResetAdsSession> ();
+		SoundManager sound = Sound ();
+
+		GameObject canvas = Ui ("Canvas");
+		MainMenuManager menu = canvas.AddComponent<MainMenuManager> ();
+		GameObject main = menu.mainMenu = Ui ("MainPanel", canvas);
+		GameObject settings = menu.settingsScreen = Ui ("SettingsPanel", canvas, false);
+		menu.shareScreen = Ui ("SharePanel", canvas, false);
+		menu.creditScreen = Ui ("CreditsPanel", canvas, false);
+		Img (main, "Title", "title").gameObject.AddComponent<MainMenuAnimation> ().direction = MainMenuAnimation.Direction.Down;
+		Img (main, "Spinner", "dots ring").gameObject.AddComponent<ImageRotator> ();
+		Ui ("Character", main).AddComponent<RandomImageSelector> ().sprites = new[] { new Sprite ("character 1"), new Sprite ("character 2"), new Sprite ("character 3") };
+		menu.highscoreText = Label (main, "HighscoreText");
+		menu.levelText = Label (main, "LevelText");
+		menu.musicSlider = Toggle (main, "Music", sound.SetMusic);
+		menu.sfxSlider = Toggle (main, "SFX", sound.SetSFX);
+		GameObject modes = Ui ("ModeButtons", main);
+		modes.AddComponent<MenuSlideIn> ();
+		Btn (modes, "Classic", menu.StartArcadeMode);
+		Btn (modes, "Levels", menu.StartLevels);
+		Btn (main, "Settings", menu.StartSettings).gameObject.AddComponent<PopButton> ().delay = 0.5f;
+
+		MainMenuLoc loc = canvas.AddComponent<MainMenuLoc> ();
+		loc.slogan = Label (main, "Slogan");
+		loc.settings = Label (settings, "SettingsTitle");
+		loc.likeLabel = Label (main, "LikeLabel");
+		loc.inviteLabel = Label (main, "InviteLabel");
+
+		FakeIAPHolder fakeIAP = menu.fakeIAP = canvas.AddComponent<FakeIAPHolder> ();
+		fakeIAP.fakeIAPUI = Ui ("PurchasePanel", canvas, false);
+		fakeIAP.fakePurchaseFail = Ui ("PurchaseFailedPanel", canvas, false);
+		new GameObject ("Rain").AddComponent<ParticleSystem> ().gameObject.AddComponent<RainController> ();
+	}
+
+	static void Cam () {
+		GameObject camera = new GameObject ("Main Camera");
+		camera.tag = "MainCamera";
+		camera.AddComponent<Camera> ();
+	}
+
+	static SoundManager Sound () {
+		SoundManager sound = new GameObject ("SoundManager").AddComponent<SoundManager> ();
+		AudioMixer mixer = sound.audioMixer = new AudioMixer ();
+		sound.menuSnapshot = new AudioMixerSnapshot (mixer, "Menu");
+		sound.inGameSnapshot = new AudioMixerSnapshot (mixer, "InGame");
+		sound.inGameFinalSnapshot = new AudioMixerSnapshot (mixer, "InGameFinal");
+		sound.musicMute = new AudioMixerSnapshot (mixer, "MusicMute");
+		sound.bgColorOff = new AudioClip ("background colour off");
+		sound.bgColorOn = new AudioClip ("background colour on");
+		sound.dotCorrect = new AudioClip ("dot correct");
+		sound.dotWrong = new AudioClip ("dot wrong");
+		sound.highscoreEffect = new AudioClip ("highscore");
+		sound.sfxSource = sound.gameObject.AddComponent<AudioSource> ();
+		return sound;
+	}
+
+	// A dot: its fill, its Dot, a collider to tap, and the edge that stays when the fill fades.
+	static GameObject DotPrefab (GameObject holder, Color colour) {
+		GameObject dot = SpriteObject (holder, "Dot", colour);
+		dot.tag = "Dot";
+		dot.AddComponent<Dot> ().wrongSprite = new Sprite ("wrong dot");
+		dot.AddComponent<CircleCollider2D> ();
+		SpriteObject (dot, "Edge", new Color (0.85f, 0.85f, 0.85f)).GetComponent<SpriteRenderer> ().sprite = new Sprite ("dot edge");
+		return dot;
+	}
+
+	static GameObject Hand (GameObject holder, string name, float x) {
+		GameObject hand = SpriteObject (holder, name);
+		SpriteObject (hand, "HandDot", dotColours [0]).transform.localPosition = new Vector3 (x, 0);
+		return hand;
+	}
+
+	static GameObject SpriteObject (GameObject parent, string name, Color? colour = null) {
+		GameObject g = Obj (name, parent);
+		SpriteRenderer renderer = g.AddComponent<SpriteRenderer> ();
+		renderer.color = colour ?? Color.white;
+		renderer.sprite = new Sprite (name);
+		return g;
+	}
+
+	static GameObject Obj (string name, GameObject parent, bool active = true, params Type[] types) {
+		GameObject g = new GameObject (name, types);
+		g.transform.SetParent (parent == null ? null : parent.transform);
+		g.SetActive (active);
+		return g;
+	}
+
+	static GameObject Ui (string name, GameObject parent = null, bool active = true) {
+		return Obj (name, parent, active, typeof(RectTransform));
+	}
+
+	static Text Label (GameObject parent, string name, string text = "") {
+		Text label = Ui (name, parent).AddComponent<Text> ();
+		label.text = text;
+		return label;
+	}
+
+	static Image Img (GameObject parent, string name, string sprite) {
+		Image image = Ui (name, parent).AddComponent<Image> ();
+		image.sprite = new Sprite (sprite);
+		return image;
+	}
+
+	static Button Btn (GameObject parent, string name, UnityAction click, bool active = true) {
+		Button button = Ui (name, parent, active).AddComponent<Button> ();
+		button.onClick.AddListener (click);
+		return button;
+	}
+
+	// An off/on switch: a slider with a tinted handle, set from PlayerPrefs when shown.
+	static Slider Toggle (GameObject parent, string key, Action<Slider> changed) {
+		GameObject g = Ui (key + "Slider", parent);
+		Slider slider = g.AddComponent<Slider> ();
+		ImageButtonOverlay overlay = Ui (key + "Handle", g).AddComponent<ImageButtonOverlay> ();
+		overlay.activeColor = Color.white;
+		overlay.disabledColor = new Color (0.6f, 0.6f, 0.6f);
+		slider.handleRect = (RectTransform)overlay.transform;
+		g.AddComponent<SetDefaultSliderValue> ().playerPrefsKey = key;
+		slider.onValueChanged.AddListener (value => changed (slider));
+		return slider;
+	}
+}

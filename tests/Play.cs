@@ -1,0 +1,62 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Drives the game as the player does: a reset engine, the scenes registered, a scene loaded, then
+/// frames, clicks and taps. Fails the test if the game's code threw.
+/// </summary>
+public sealed class Play : IDisposable
+{
+    readonly StringWriter log = new();
+    readonly TextWriter console = Console.Out;
+    public readonly string Folder;
+    public string Log => log.ToString();
+
+    public Play(string scene, params (string key, int value)[] prefs) : this(scene, null, prefs) { }
+
+    public Play(string scene, string folder, params (string key, int value)[] prefs)
+    {
+        Folder = folder ?? Directory.CreateTempSubdirectory().FullName;
+        Engine.Reset(Folder);
+        Console.SetOut(log);
+        Scenes.Register();
+        foreach (var (key, value) in prefs) PlayerPrefs.SetInt(key, value);
+        Engine.Load(scene);
+    }
+
+    public void Wait(float seconds) => Engine.Run(seconds);
+
+    public void Click(string name, float thenWait = 1)
+    {
+        Assert.True(Engine.Click(name), "nothing to click named " + name);
+        Wait(thenWait);
+    }
+
+    public void Tap(Vector2 point) => Engine.Tap(point.x, point.y);
+
+    /// <summary>Runs frames until the condition holds, for at most the given seconds.</summary>
+    public void Until(Func<bool> condition, float seconds = 30)
+    {
+        for (int frames = (int)(seconds * 60); !condition(); frames--)
+        {
+            Assert.True(frames > 0, "timed out\n" + Log);
+            Engine.Frame();
+        }
+    }
+
+    public static T Get<T>(string name) => GameObject.Find(name).GetComponent<T>();
+    public static string Text(string name) => Get<Text>(name).text;
+    public static bool Shown(string name) => GameObject.Find(name) != null;
+
+    public void Dispose()
+    {
+        Console.SetOut(console);
+        Assert.True(Engine.errors == 0, Log);
+    }
+}
