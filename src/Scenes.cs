@@ -74,6 +74,20 @@ public static class Scenes {
 		Btn (modes, "Classic", menu.StartArcadeMode);
 		Btn (modes, "Levels", menu.StartLevels);
 		Btn (main, "Settings", menu.StartSettings).gameObject.AddComponent<PopButton> ().delay = 0.5f;
+		Btn (main, "Share", menu.StartShareScreen);
+		Btn (main, "Leaderboard", menu.StartGameCenter);
+		Btn (main, "RemoveAds", menu.RemoveAds);
+		LinkListener link = canvas.AddComponent<LinkListener> ();
+		Btn (settings, "Credits", menu.StartCredits);
+		Btn (settings, "Rate", menu.StartRate);
+		Btn (settings, "Mail", menu.StartMail);
+		Btn (settings, "SMS", menu.StartSMS);
+		Btn (settings, "Twitter", menu.StartTwitter);
+		Btn (settings, "Restore", menu.RestoreRemoveAds);
+		Btn (settings, "Tutorial", menu.StartTutorial);
+		Btn (settings, "Website", () => link.OpenWeb ("https://example.com/privacy"));
+		Btn (settings, "SettingsBack", () => menu.ReturnHome (settings));
+		Btn (menu.creditScreen, "CreditsBack", () => menu.ReturnHome (menu.creditScreen));
 
 		MainMenuLoc loc = canvas.AddComponent<MainMenuLoc> ();
 		loc.slogan = Label (main, "Slogan");
@@ -84,6 +98,7 @@ public static class Scenes {
 		FakeIAPHolder fakeIAP = menu.fakeIAP = canvas.AddComponent<FakeIAPHolder> ();
 		fakeIAP.fakeIAPUI = Ui ("PurchasePanel", canvas, false);
 		fakeIAP.fakePurchaseFail = Ui ("PurchaseFailedPanel", canvas, false);
+		Btn (fakeIAP.fakePurchaseFail, "CloseFail", fakeIAP.hideFail);
 		new GameObject ("Rain").AddComponent<ParticleSystem> ().gameObject.AddComponent<RainController> ();
 	}
 
