@@ -20,6 +20,7 @@ public static class Scenes {
 	public static void Register () {
 		Engine.Register ("Splash", Splash);
 		Engine.Register ("MainMenu", MainMenu);
+		Engine.Register ("Game", Game);
 	}
 
 	static void Splash () {
@@ -100,6 +101,73 @@ public static class Scenes {
 		fakeIAP.fakePurchaseFail = Ui ("PurchaseFailedPanel", canvas, false);
 		Btn (fakeIAP.fakePurchaseFail, "CloseFail", fakeIAP.hideFail);
 		new GameObject ("Rain").AddComponent<ParticleSystem> ().gameObject.AddComponent<RainController> ();
+	}
+
+	static void Game () {
+		Cam ();
+		Sound ();
+		GameObject canvas = Ui ("Canvas");
+		GameObject manager = Ui ("UIManager");
+		UIManager ui = manager.AddComponent<UIManager> ();
+		manager.AddComponent<LevelScreenManager> ();
+		ReviewManager review = ui.reviewScreenManager = manager.AddComponent<ReviewManager> ();
+		RewardAds rewardAds = ui.rewardAds = manager.AddComponent<RewardAds> ();
+		GameLoc loc = manager.AddComponent<GameLoc> ();
+
+		ui.whiteTimer = new Sprite ("timer white");
+		ui.grayTimer = new Sprite ("timer gray");
+		ui.timer = Ui ("Timer", canvas, false);
+		for (int i = 1; i <= 12; i++) {
+			Img (ui.timer, "TimerDot" + i, "timer white");
+		}
+		GameObject inGame = ui.inGame = Ui ("InGame", canvas);
+		Label (inGame, "ScoreText", "0").color = new Color (0.55f, 0.55f, 0.6f);
+		Img (Btn (inGame, "PauseButton", ui.PauseGame).gameObject, "PauseIcon", "pause").color = new Color (0.55f, 0.55f, 0.6f);
+		Label (canvas, "ResponseText").color = transparent;
+		loc.newDotLabel = Label (Ui ("NewDotHint", inGame, false), "NewDotLabel");
+		ui.highscorePanel = Ui ("HighscorePanel", canvas, false);
+		Label (ui.highscorePanel, "HighscoreAnim");
+		loc.highscoreAnimText = Label (ui.highscorePanel, "HighscoreAnimLabel");
+		GameObject circle = Ui ("WrongDotCircle", canvas);
+		circle.AddComponent<UICircle2> ().enabled = false;
+		circle.AddComponent<Animator> ().enabled = false;
+
+		ui.pauseScreen = Ui ("PauseScreen", canvas, false);
+		Btn (ui.pauseScreen, "Resume", ui.UnpauseGame);
+
+		GameObject over = Ui ("GameOverWindow", canvas, false);
+		GameOverWindow window = ui.gameOverScreen = over.AddComponent<GameOverWindow> ();
+		loc.highscoreLabel = Label (over, "HighscoreLabel");
+		window.highscoreText = Label (over, "HighscoreText");
+		loc.scoreLabel = Label (over, "ScoreLabel");
+		window.finalscoreText = Label (over, "FinalScoreText");
+		rewardAds.rewardAdsButtonArcade = Btn (over, "Continue", rewardAds.showReward, false).gameObject;
+		Btn (over, "Restart", ui.RestartGame);
+		Btn (over, "Home", ui.ReturnHome);
+		Btn (over, "Share", ui.StartShareScreen);
+		loc.likeLabel = Label (over, "LikeLabel");
+		loc.inviteLabel = Label (over, "InviteLabel");
+		Btn (over, "Mail", ui.StartMail);
+		Btn (over, "SMS", ui.StartSMS);
+		Btn (over, "Facebook", ui.StartFacebook);
+		Btn (over, "Twitter", ui.StartTwitter);
+
+		ui.levelCompletePanel = Ui ("LevelCompletePanel", canvas, false);
+		ui.levelFailedPanel = Ui ("LevelFailedPanel", canvas, false);
+		loc.unluckyLabel = Label (ui.levelFailedPanel, "UnluckyLabel");
+		loc.messageLabel = Label (ui.levelFailedPanel, "MessageLabel");
+		loc.tryAgainLabel = Label (ui.levelFailedPanel, "TryAgainLabel");
+		rewardAds.rewardAdsButtonLevel = Btn (ui.levelFailedPanel, "LevelContinue", rewardAds.showReward, false).gameObject;
+
+		review.parentObject = Ui ("ReviewScreen", canvas, false);
+		review.review01 = Ui ("ReviewQuestion", review.parentObject);
+		Btn (review.review01, "ReviewYes", review.ShowAppStoreReviewProposal);
+		Btn (review.review01, "ReviewNo", review.ShowEmailUsProposal);
+		review.review02 = Ui ("ReviewRate", review.parentObject, false);
+		Btn (review.review02, "RateAppStore", review.OnClickRateAppStore);
+		review.review03 = Ui ("ReviewEmail", review.parentObject, false);
+		Btn (review.review03, "EmailUs", review.OnClickEmailUs);
+		Btn (review.parentObject, "ReviewClose", review.HideReviewScreen);
 	}
 
 	static void Cam () {

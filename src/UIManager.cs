@@ -167,7 +167,7 @@ public class UIManager : MonoBehaviour {
 	#region Screenshot
 	private void StoreScreenshoot()
 	{
-		ScreenshotHandler.Save ("Screenshot.png", "MyScreenshots");
+		StartCoroutine (ScreenshotHandler.Save ("Screenshot.png", "MyScreenshots"));
 	}
 	#endregion
 
@@ -270,7 +270,7 @@ public class UIManager : MonoBehaviour {
 		
 		string sharingText = LanguageManager.Instance.GetTextValue("SharingText");
 
-        Debug.Log("ScreenshotHandler.savedImagePath = " + ScreenshotHandler.savedImagePath);
+        Debug.Log(sharingText + " ScreenshotHandler.savedImagePath = " + ScreenshotHandler.savedImagePath);
 	}
 	#region Level Related
 	public void StartNextLevel()                                                    // Next level button pressed

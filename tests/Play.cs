@@ -4,6 +4,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using Object = UnityEngine.Object;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -48,6 +49,26 @@ public sealed class Play : IDisposable
             Assert.True(frames > 0, "timed out\n" + Log);
             Engine.Frame();
         }
+    }
+
+    /// <summary>From the main menu, after the tutorial was played once, the Classic button.</summary>
+    public static Play Classic(params (string key, int value)[] prefs)
+    {
+        var play = new Play("MainMenu", prefs.Append(("TotalGames", 1)).ToArray());
+        play.Click("Classic");
+        Assert.Equal("Game", Engine.SceneName);
+        return play;
+    }
+
+    /// <summary>The board's dots in the active colour, or in the others.</summary>
+    public static Dot[] Dots(bool active) =>
+        Object.FindObjectsOfType<Dot>().Where(d => (d.dotColor == GameManager.instance.activeColor) == active).ToArray();
+
+    /// <summary>Once the player may pick: taps every dot of the active colour, or one of another.</summary>
+    public void Pick(bool right)
+    {
+        Until(() => GameManager.instance.isPicking);
+        foreach (var dot in right ? Dots(true) : Dots(false).Take(1)) Tap(dot.position);
     }
 
     public static T Get<T>(string name) => GameObject.Find(name).GetComponent<T>();
