@@ -21,6 +21,8 @@ public static class Scenes {
 		Engine.Register ("Splash", Splash);
 		Engine.Register ("MainMenu", MainMenu);
 		Engine.Register ("Game", Game);
+		Engine.Register ("Tutorial", Tutorial);
+		Engine.Register ("Levels", Levels);
 	}
 
 	static void Splash () {
@@ -109,7 +111,7 @@ public static class Scenes {
 		GameObject canvas = Ui ("Canvas");
 		GameObject manager = Ui ("UIManager");
 		UIManager ui = manager.AddComponent<UIManager> ();
-		manager.AddComponent<LevelScreenManager> ();
+		LevelScreenManager screens = manager.AddComponent<LevelScreenManager> ();
 		ReviewManager review = ui.reviewScreenManager = manager.AddComponent<ReviewManager> ();
 		RewardAds rewardAds = ui.rewardAds = manager.AddComponent<RewardAds> ();
 		GameLoc loc = manager.AddComponent<GameLoc> ();
@@ -152,8 +154,28 @@ public static class Scenes {
 		Btn (over, "Facebook", ui.StartFacebook);
 		Btn (over, "Twitter", ui.StartTwitter);
 
-		ui.levelCompletePanel = Ui ("LevelCompletePanel", canvas, false);
-		ui.levelFailedPanel = Ui ("LevelFailedPanel", canvas, false);
+		screens.characters = new Sprite [11];
+		for (int i = 0; i < 11; i++) {
+			screens.characters [i] = new Sprite ("level character " + (i + 1));
+		}
+		GameObject complete = ui.levelCompletePanel = Ui ("LevelCompletePanel", canvas, false);
+		screens.completeText = Label (complete, "CompleteText");
+		screens.headImage = Img (complete, "Head", "level character");
+		screens.messageText = Label (complete, "CharacterMessage");
+		screens.awaitText = Label (complete, "AwaitText");
+		Btn (complete, "NextLevel", ui.StartNextLevel);
+		Btn (complete, "CompleteHome", ui.ReturnHome);
+		Btn (complete, "CompleteRestart", ui.RestartGame);
+		GameObject failed = ui.levelFailedPanel = Ui ("LevelFailedPanel", canvas, false);
+		screens.incompleteText = Label (failed, "IncompleteText");
+		Progress progress = screens.levelProgress = Ui ("Progress", failed).AddComponent<Progress> ();
+		progress.activeImage = new Sprite ("progress done");
+		progress.disabledImage = new Sprite ("progress to do");
+		for (int i = 1; i <= 10; i++) {
+			Img (progress.gameObject, "ProgressStep" + i, "progress to do");
+		}
+		Btn (failed, "FailedHome", ui.ReturnHome);
+		Btn (failed, "FailedRestart", ui.RestartGame);
 		loc.unluckyLabel = Label (ui.levelFailedPanel, "UnluckyLabel");
 		loc.messageLabel = Label (ui.levelFailedPanel, "MessageLabel");
 		loc.tryAgainLabel = Label (ui.levelFailedPanel, "TryAgainLabel");
@@ -168,6 +190,43 @@ public static class Scenes {
 		review.review03 = Ui ("ReviewEmail", review.parentObject, false);
 		Btn (review.review03, "EmailUs", review.OnClickEmailUs);
 		Btn (review.parentObject, "ReviewClose", review.HideReviewScreen);
+	}
+
+	static void Tutorial () {
+		Cam ();
+		Sound ();
+		GameObject canvas = Ui ("Canvas");
+		GameObject manager = Ui ("TutorialManager");
+		TutorialManager tutorial = manager.AddComponent<TutorialManager> ();
+		TutorialLoc loc = manager.AddComponent<TutorialLoc> ();
+		tutorial.instructionText = loc.instructionLabel = Label (canvas, "InstructionText");
+		tutorial.instructionText.color = new Color (0.3f, 0.3f, 0.35f, 0);
+		tutorial.skipTutorialText = Label (Btn (canvas, "Skip", tutorial.StartSkip).gameObject, "SkipText", ">>");
+		GameObject playScreen = tutorial.PlayScreen = Ui ("PlayScreen", canvas, false);
+		loc.readyLabel = Label (playScreen, "ReadyLabel");
+		tutorial.arcadeButton = Btn (playScreen, "Classic", tutorial.StartArcadeMode).gameObject;
+		tutorial.levelsButton = Btn (playScreen, "Levels", tutorial.StartLevels).gameObject;
+		tutorial.playButton = Btn (playScreen, "Play", tutorial.StartGame).gameObject;
+	}
+
+	static void Levels () {
+		Cam ();
+		Sound ();
+		GameObject canvas = Ui ("Canvas");
+		LevelUIManager levels = canvas.AddComponent<LevelUIManager> ();
+		canvas.AddComponent<LevelLoc> ().levelHeader = Label (canvas, "LevelHeader");
+		Sprite gray = new Sprite ("level locked"), passed = new Sprite ("level passed"), active = new Sprite ("level open");
+		for (int level = 1; level <= 11; level++) {
+			int chosen = level;
+			GameObject button = Btn (canvas, "Level" + level, () => levels.LoadLevel (chosen)).gameObject;
+			button.AddComponent<Image> ();
+			LevelItem item = button.AddComponent<LevelItem> ();
+			item.itemLevel = level;
+			item.graySprite = gray;
+			item.passedSprite = passed;
+			item.activeSprite = active;
+		}
+		Btn (canvas, "Home", levels.ReturnHome);
 	}
 
 	static void Cam () {
