@@ -233,7 +233,7 @@ public class MpGameManager : MonoBehaviour
 	}
 
 	void bottomGameOver(){
-		bottomMsg.text = bottomScore + "dots!";
+		bottomMsg.text = bottomScore + " dots!";
 		bottomGameOverObj.SetActive(true);
 	}
 
@@ -347,7 +347,7 @@ public class MpGameManager : MonoBehaviour
 	}
 
 	void upperGameOver(){
-		upperMsg.text = upperScore + "dots!";
+		upperMsg.text = upperScore + " dots!";
 		upperGameOverObj.SetActive(true);
 	}
 
@@ -484,7 +484,7 @@ public class MpGameManager : MonoBehaviour
 
 	public void quit(){
 		Time.timeScale = 1;
-			SceneManager.LoadScene("Main");
+			SceneManager.LoadScene("MainMenu");
 	}
 
 	public void reload(){

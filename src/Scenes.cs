@@ -23,6 +23,7 @@ public static class Scenes {
 		Engine.Register ("Game", Game);
 		Engine.Register ("Tutorial", Tutorial);
 		Engine.Register ("Levels", Levels);
+		Engine.Register ("Multiplayer", Multiplayer);
 	}
 
 	static void Splash () {
@@ -76,6 +77,8 @@ public static class Scenes {
 		modes.AddComponent<MenuSlideIn> ();
 		Btn (modes, "Classic", menu.StartArcadeMode);
 		Btn (modes, "Levels", menu.StartLevels);
+		MpOtherFunctions sceneLoader = canvas.AddComponent<MpOtherFunctions> ();
+		Btn (modes, "Multiplayer", () => sceneLoader.loadScene ("Multiplayer"));
 		Btn (main, "Settings", menu.StartSettings).gameObject.AddComponent<PopButton> ().delay = 0.5f;
 		Btn (main, "Share", menu.StartShareScreen);
 		Btn (main, "Leaderboard", menu.StartGameCenter);
@@ -227,6 +230,49 @@ public static class Scenes {
 			item.activeSprite = active;
 		}
 		Btn (canvas, "Home", levels.ReturnHome);
+	}
+
+	static void Multiplayer () {
+		Cam ();
+		GameObject canvas = Ui ("Canvas");
+		canvas.AddComponent<MpOtherFunctions> ();
+		GameObject prefabs = Obj ("Prefabs", null, false);
+		MpGameManager mp = new GameObject ("MpGameManager").AddComponent<MpGameManager> ();
+		mp.bottomDots = new List<MpDots> ();
+		mp.upperDots = new List<MpDots> ();
+		mp.myGrid = new List<Vector2> ();
+		mp.dotsPrefabs = Array.ConvertAll (dotColours, colour => {
+			GameObject dot = SpriteObject (prefabs, "MpDot", colour);
+			dot.AddComponent<Dot> ();
+			dot.AddComponent<CircleCollider2D> ();
+			return dot;
+		});
+		mp.bottomZone = SpriteObject (null, "BottomZone");
+		mp.bottomZone.transform.position = new Vector3 (0, -3);
+		mp.upperZone = SpriteObject (null, "UpperZone");
+		mp.upperZone.transform.position = new Vector3 (0, 2.5f);
+		mp.gridBottomLimit = 15;
+		mp.round = 4;
+		mp.maxDotCounts = 6;
+		mp.globalGuessingTime = 5;
+		mp.lives = Ui ("Lives", canvas);
+		mp.bottomHearts = new GameObject [3];
+		mp.upperHearts = new GameObject [3];
+		for (int i = 0; i < 3; i++) {
+			mp.bottomHearts [i] = Img (mp.lives, "BottomHeart" + (i + 1), "heart").gameObject;
+			mp.upperHearts [i] = Img (mp.lives, "UpperHeart" + (i + 1), "heart").gameObject;
+		}
+		mp.bottomLives = mp.upperLives = 3;
+		mp.bottomTimerImage = Img (canvas, "BottomTimer", "timer bar");
+		mp.upperTimerImage = Img (canvas, "UpperTimer", "timer bar");
+		mp.bottomGameOverObj = Ui ("BottomGameOver", canvas, false);
+		mp.bottomMsg = Label (mp.bottomGameOverObj, "BottomMessage");
+		mp.upperGameOverObj = Ui ("UpperGameOver", canvas, false);
+		mp.upperMsg = Label (mp.upperGameOverObj, "UpperMessage");
+		Btn (canvas, "Start", mp.startGame);
+		mp.pauseButton = Btn (canvas, "Pause", mp.pauseGame).gameObject;
+		mp.quitButton = Btn (canvas, "Quit", mp.quit, false).gameObject;
+		mp.reloadButton = Btn (canvas, "Reload", mp.reload, false).gameObject;
 	}
 
 	static void Cam () {
