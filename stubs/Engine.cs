@@ -146,7 +146,7 @@ namespace UnityEngine
             }
             foreach (var a in later.ToArray()) { later.Remove(a); Try(a); }
             ProcessDestroys();
-            if (asyncLoad != null && asyncLoad.allowSceneActivation) { pendingLoad = asyncLoad.scene; asyncLoad.isDone = true; asyncLoad = null; }
+            if (asyncLoad != null && asyncLoad.allowSceneActivation) { pendingLoad = asyncLoad.scene; asyncLoad = null; }
             if (pendingLoad >= 0) { LoadNow(pendingLoad); pendingLoad = -1; ProcessDestroys(); }
             touch = null; key = null;
         }
@@ -489,6 +489,5 @@ namespace UnityEngine
     {
         internal int scene;
         public bool allowSceneActivation = true;
-        public bool isDone;
     }
 }

@@ -75,14 +75,13 @@ namespace UnityEngine.Purchasing
     public class ProductDefinition
     {
         public string id, storeSpecificId;
-        public ProductType type;
     }
 
     public class Product
     {
         public ProductDefinition definition;
         public bool availableToPurchase = true;
-        public Product(string id, ProductType type) => definition = new ProductDefinition { id = id, storeSpecificId = id, type = type };
+        public Product(string id) => definition = new ProductDefinition { id = id, storeSpecificId = id };
     }
 
     public class ProductCollection
@@ -111,7 +110,7 @@ namespace UnityEngine.Purchasing
 
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
-            products.all.Add(new Product(id, type));
+            products.all.Add(new Product(id));
             return this;
         }
     }

@@ -62,9 +62,8 @@ namespace UnityEngine
     public static class Random
     {
         static System.Random random = new();
-        static int seedValue;
 
-        public static int seed { get => seedValue; set { seedValue = value; random = new System.Random(value); } }
+        public static int seed { set => random = new System.Random(value); }
         public static int Range(int min, int max) => max <= min ? min : random.Next(min, max);
         public static float Range(float min, float max) => min + (max - min) * value;
         public static float value => random.Next(int.MaxValue) / (float)(int.MaxValue - 1);
@@ -74,7 +73,6 @@ namespace UnityEngine
     {
         public static float deltaTime => delta;
         public static float smoothDeltaTime => delta;
-        public static float time => (float)Engine.time;
         public static float realtimeSinceStartup => (float)unscaled;
         public static float timeScale { get => Engine.timeScale; set => Engine.timeScale = value; }
     }

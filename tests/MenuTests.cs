@@ -133,7 +133,7 @@ public class MenuTests
         using var play = new Play("MainMenu");
         play.Wait(0.1f);
         var menu = Object.FindObjectOfType<MainMenuManager>();
-        menu.ProcessPurchase(new PurchaseEventArgs(new Product("com.other.product", ProductType.NonConsumable)));
+        menu.ProcessPurchase(new PurchaseEventArgs(new Product("com.other.product")));
         Assert.True(Play.Shown("PurchaseFailedPanel"));
         Assert.Equal(1, PlayerPrefs.GetInt("adsSetting", 1));
     }
