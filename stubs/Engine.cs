@@ -232,7 +232,7 @@ namespace UnityEngine
         static void LoadNow(int index)
         {
             if (index < 0) return;
-            foreach (var g in objects.Where(g => g.scene >= 0 && g.transform.parent is null).ToList()) { g.transform.SetParent(null); Kill(g); }
+            foreach (var g in objects.Where(g => g.scene >= 0 && g.transform.parent is null).ToList()) Kill(g);
             scene = index;
             building = true;
             try { scenes[index].build(); } finally { building = false; }
@@ -383,7 +383,6 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
-        public string tag => gameObject.tag;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
 
         internal Component Clone()
@@ -409,7 +408,7 @@ namespace UnityEngine
         }
 
         public Quaternion rotation { get => Quaternion.Euler(eulerAngles.x, eulerAngles.y, eulerAngles.z); set => eulerAngles = value.euler; }
-        public Transform parent { get => parentTransform; set => SetParent(value); }
+        public Transform parent => parentTransform;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public void Rotate(Vector3 eulers) => eulerAngles += eulers;
