@@ -96,13 +96,14 @@ namespace UnityEngine
         {
             var s = new StringBuilder($"Scene: {SceneName}\n");
             if (Camera.main != null) s.Append($"Background: {Camera.main.backgroundColor}\n");
-            foreach (var g in objects.Where(g => g.activeInHierarchy))
+            foreach (var g in objects.Where(g => g.activeInHierarchy && g.transform.localScale.x != 0))
                 foreach (var c in g.components)
                 {
                     string what = c switch
                     {
                         Text t when t.enabled => $"\"{t.text}\"",
-                        Image i when i.enabled => "image " + (i.overrideSprite is null ? "" : i.overrideSprite.name) + (i.color == Color.white ? "" : $" {i.color}"),
+                        Image i when i.enabled => "image " + (i.overrideSprite is null ? "" : i.overrideSprite.name) + (i.color == Color.white ? "" : $" {i.color}")
+                            + (i.fillAmount < 1 ? F($", filled {i.fillAmount:0.00}") : ""),
                         Button b when b.enabled => b.interactable ? "button" : "button, not interactable",
                         SpriteRenderer r when r.enabled => F($"{r.color} at {g.transform.position}"),
                         _ => null

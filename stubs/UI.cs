@@ -66,7 +66,8 @@ namespace UnityEngine.UI
         public Sprite sprite;
         Sprite overridden;
         public Sprite overrideSprite { get => overridden ?? sprite; set => overridden = value; }
-        public float fillAmount = 1;
+        float fill = 1;
+        public float fillAmount { get => fill; set => fill = Mathf.Clamp01(value); }
     }
 
     public class Button : MonoBehaviour

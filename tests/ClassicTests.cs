@@ -91,7 +91,7 @@ public class ClassicTests
         Assert.Equal("1", Play.Text("HighscoreAnim"));
         Assert.Equal(1, PlayerPrefs.GetInt("Highscore"));
         Assert.Contains("Reported score successfully", play.Log);
-        Assert.Contains(Engine.Show().Split('\n'), line => line.StartsWith("HighscoreCharacter"));
+        Assert.Contains(Object.FindObjectsOfType<SpriteRenderer>(), r => r.name.StartsWith("HighscoreCharacter"));
         play.Until(() => !Play.Shown("HighscorePanel"));
         play.Wait(0.1f);
         Assert.Equal(due, Play.Shown("ReviewScreen"));
