@@ -1,4 +1,5 @@
 using UnityEngine;
+using Prime31;
 
 public class ReviewManager : MonoBehaviour 
 {
@@ -63,10 +64,12 @@ public class ReviewManager : MonoBehaviour
 
 	public void OnClickEmailUs()
 	{
+		EtceteraAndroid.showEmailComposer(GameManager.instance.eMail, GameManager.instance.mailSubject, GameManager.instance.mailContent, true);
 	}
 
 	public void OnClickRateAppStore()
 	{
+		Application.OpenURL (GameManager.instance.appstoreLink);
 	}
 
 	private void SetDefaultSegueState()

@@ -154,7 +154,6 @@ public static class Scenes {
 		loc.inviteLabel = Label (over, "InviteLabel");
 		Btn (over, "Mail", ui.StartMail);
 		Btn (over, "SMS", ui.StartSMS);
-		Btn (over, "Facebook", ui.StartFacebook);
 		Btn (over, "Twitter", ui.StartTwitter);
 
 		screens.characters = new Sprite [11];

@@ -3,6 +3,7 @@ using System.Collections;
 using UnityEngine.UI;
 using System;
 using SmartLocalization;
+using Prime31;
 
 public class UIManager : MonoBehaviour {
     public ReviewManager reviewScreenManager;
@@ -213,6 +214,7 @@ public class UIManager : MonoBehaviour {
 	private IEnumerator MailScreen()
 	{
 		yield return new WaitForSeconds(buttonTimer);
+		EtceteraAndroid.showEmailComposer(GameManager.instance.eMail, GameManager.instance.mailSubject, GameManager.instance.mailContent, true);
 	}
 	
 	public void StartSMS()                                                          // SMS-sharing
@@ -223,6 +225,7 @@ public class UIManager : MonoBehaviour {
 	private IEnumerator SMSScreen()
 	{
 		yield return new WaitForSeconds(buttonTimer);
+		EtceteraAndroid.showSMSComposer(GameManager.instance.smsContent);
 	}
 	
 	public void StartFacebook()                                                     // Facebook-sharing
@@ -238,6 +241,7 @@ public class UIManager : MonoBehaviour {
 	{
 		yield return new WaitForSeconds(buttonTimer);
 		string twitterURL = "https://twitter.com/intent/tweet?text=" + GameManager.instance.twitterMessage;
+		EtceteraAndroid.showWebView(twitterURL);
 	}
 	#endregion
 
@@ -270,7 +274,8 @@ public class UIManager : MonoBehaviour {
 		
 		string sharingText = LanguageManager.Instance.GetTextValue("SharingText");
 
-        Debug.Log(sharingText + " ScreenshotHandler.savedImagePath = " + ScreenshotHandler.savedImagePath);
+        Debug.Log("ScreenshotHandler.savedImagePath = " + ScreenshotHandler.savedImagePath);
+		EtceteraAndroid.shareImageWithNativeShareIntent(ScreenshotHandler.savedImagePath, sharingText);
 	}
 	#region Level Related
 	public void StartNextLevel()                                                    // Next level button pressed

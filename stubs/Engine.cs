@@ -30,7 +30,7 @@ namespace UnityEngine
         internal static AsyncOperation asyncLoad;
         internal static Touch? touch;
         internal static KeyCode? key;
-        internal static string dataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "dot-memory-game");
+        internal static string dataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "dot-memory-game");
         /// <summary>Exceptions that the game's code threw; Unity logs them and goes on.</summary>
         public static int errors;
 
@@ -105,6 +105,7 @@ namespace UnityEngine
                         Image i when i.enabled => "image " + (i.overrideSprite is null ? "" : i.overrideSprite.name) + (i.color == Color.white ? "" : $" {i.color}")
                             + (i.fillAmount < 1 ? F($", filled {i.fillAmount:0.00}") : ""),
                         Button b when b.enabled => b.interactable ? "button" : "button, not interactable",
+                        Slider sl when sl.enabled => F($"slider {sl.value}"),
                         SpriteRenderer r when r.enabled => F($"{r.color} at {g.transform.position}"),
                         _ => null
                     };

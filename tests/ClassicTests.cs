@@ -80,10 +80,12 @@ public class ClassicTests
     }
 
     [Theory]
-    [InlineData(4, true)]
-    [InlineData(0, false)]
-    public void ANewHighscoreIsSavedReportedAndCelebratedThenTheReviewPromptWhenDue(int launches, bool due)
+    [InlineData(4, "ReviewYes", "ReviewRate", "RateAppStore", "Open URL: http://google.com")]
+    [InlineData(4, "ReviewNo", "ReviewEmail", "EmailUs", "Phone: e-mail to studio@studio.example, \"Tell us what you think\": I <b>really</b> like this game!")]
+    [InlineData(0, null, null, null, null)]
+    public void ANewHighscoreIsSavedReportedAndCelebratedThenTheReviewPromptWhenDue(int launches, string answer, string panel, string button, string opens)
     {
+        bool due = answer != null;
         using var play = Play.Classic(("LaunchCount", launches));
         play.Pick(true);
         play.Pick(false);
@@ -97,9 +99,11 @@ public class ClassicTests
         Assert.Equal(due, Play.Shown("ReviewScreen"));
         Assert.Equal(!due, Play.Shown("GameOverWindow"));
         if (!due) return;
-        play.Click("ReviewYes", 0);
-        Assert.True(Play.Shown("ReviewRate"));
+        play.Click(answer, 0);
+        Assert.True(Play.Shown(panel));
         Assert.False(Play.Shown("ReviewQuestion"));
+        play.Click(button, 0);
+        Assert.Contains(opens, play.Log);
         play.Click("ReviewClose", 0);
         Assert.False(Play.Shown("ReviewScreen"));
         Assert.True(Play.Shown("GameOverWindow"));
@@ -126,7 +130,7 @@ public class ClassicTests
     }
 
     [Fact]
-    public void RestartHomeAndShareSaveAScreenshotFirst()
+    public void RestartHomeAndShareSaveAScreenshotFirstAndSharingReachesThePhone()
     {
         using var play = Play.Classic();
         play.Pick(true);
@@ -135,7 +139,11 @@ public class ClassicTests
         string shot = Path.Combine(play.Folder, "MyScreenshots", "Screenshot.png");
         Assert.True(File.Exists(shot));
         play.Click("Share");
-        Assert.Contains("I'm training my memory with this game of coloured dots. Can you beat my score? ScreenshotHandler.savedImagePath = " + shot, play.Log);
+        Assert.Contains($"Phone: share sheet with image {shot}: I'm training my memory with this game of coloured dots. Can you beat my score?", play.Log);
+        foreach (var button in new[] { "Mail", "SMS", "Twitter" }) play.Click(button);
+        Assert.Contains("Phone: e-mail to studio@studio.example, \"Tell us what you think\": I <b>really</b> like this game!", play.Log);
+        Assert.Contains("Phone: SMS: Write sms content here", play.Log);
+        Assert.Contains("Phone: web view https://twitter.com/intent/tweet?text=Twitter message goes here", play.Log);
         play.Click("Restart");
         Assert.Equal("Game", Engine.SceneName);
         Assert.Equal(0, GameManager.instance.score);

@@ -33,6 +33,7 @@ public class MenuTests
         play.Wait(1);
         var mixer = SoundManager.soundInstance.audioMixer;
         play.Click("MusicSlider");
+        Assert.Contains("MusicSlider: slider 1\n", Engine.Show());
         Assert.Equal(1, PlayerPrefs.GetInt("Music"));
         Assert.Equal("MusicMute", mixer.current.name);
         Assert.Equal(Play.Get<ImageButtonOverlay>("MusicHandle").disabledColor, Play.Get<Image>("MusicHandle").color);

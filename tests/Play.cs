@@ -17,12 +17,14 @@ public sealed class Play : IDisposable
     readonly StringWriter log = new();
     readonly TextWriter console = Console.Out;
     public readonly string Folder;
+    readonly bool madeFolder;
     public string Log => log.ToString();
 
     public Play(string scene, params (string key, int value)[] prefs) : this(scene, null, prefs) { }
 
     public Play(string scene, string folder, params (string key, int value)[] prefs)
     {
+        madeFolder = folder == null;
         Folder = folder ?? Directory.CreateTempSubdirectory().FullName;
         Engine.Reset(Folder);
         Console.SetOut(log);
@@ -78,6 +80,7 @@ public sealed class Play : IDisposable
     public void Dispose()
     {
         Console.SetOut(console);
+        if (madeFolder) Directory.Delete(Folder, true);
         Assert.True(Engine.errors == 0, Log);
     }
 }

@@ -22,14 +22,10 @@ public class StartTests
     [Fact]
     public void MenuShowsTheSavedScoreLevelAndSoundSettingsAndASecondRunRemembersThem()
     {
-        string folder;
-        using (var first = new Play("MainMenu", ("Highscore", 12), ("Level", 4), ("Music", 1)))
-        {
-            folder = first.Folder;
-            first.Wait(1);
-            Engine.Quit();
-        }
-        using var play = new Play("MainMenu", folder);
+        using var first = new Play("MainMenu", ("Highscore", 12), ("Level", 4), ("Music", 1));
+        first.Wait(1);
+        Engine.Quit();
+        using var play = new Play("MainMenu", first.Folder);
         play.Wait(1);
         Assert.Equal("Highscore: 12", Play.Text("HighscoreText"));
         Assert.Equal("Level: 4", Play.Text("LevelText"));
