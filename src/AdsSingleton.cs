@@ -67,8 +67,8 @@ public class AdsSingleton : MonoBehaviour {
 
 	void OnApplicationQuit() {
 		PlayerPrefs.SetFloat (timeSinceStartAds, Time.realtimeSinceStartup);
-        // On quit, this writes back the count read in Awake, not the decremented saved value.
-        PlayerPrefs.SetInt(initialFreeSessionsKey, initialFreeSessions);
+        // On quit, this writes back the saved count, or the count read in Awake when none is saved.
+        PlayerPrefs.SetInt(initialFreeSessionsKey, PlayerPrefs.GetInt(initialFreeSessionsKey, initialFreeSessions));
 	}
 	void OnApplicationPause(bool focus) {
 		// The timer is refreshed only when the parameter is true.

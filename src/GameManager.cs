@@ -866,9 +866,9 @@ public class GameManager : MonoBehaviour {
 		}
 
 		// Both timers grow with the dot count. With the default constants and 4 dots, memorise is
-		// 3 + 0.25 × 4 = 4 s and pick is 3 + 3 × 4 = 15 s.
+		// 3 + 0.25 × 4 = 4 s and pick is 3 + 0.25 × 4 = 4 s.
 		memorizeTimer = memorizeConstant + (memorizeVar * dotCount);
-		pickTimer = pickConstant + (pickConstant * dotCount);
+		pickTimer = pickConstant + (pickVar * dotCount);
 
 		// Advanced here, after the band is chosen, so the next call uses the next round.
 		currentRound++;

@@ -134,6 +134,7 @@ public class MpGameManager : MonoBehaviour
 		       // ends.
 		       while(myGrid[rlt] == bottomDots[k].myPos){ //if random value is equal to one of the dotPosition
 		           rlt = Random.Range(0,gridBottomLimit); //re-randomize
+		           k = 0; //recheck the new cell against every dot
 		       }
 		   }
 		   gridID = rlt;
@@ -170,6 +171,7 @@ public class MpGameManager : MonoBehaviour
 
 //methods to check if the clicked dot or dots are correct
 	void checkBottomDots(MpDots pressedDot){
+		if(!isBottomActive || pressedDot.isDone) return;
 		if(pressedDot.myColor == bottomColor){
 			pressedDot.setToGood();
 			bottomScore ++;
@@ -260,6 +262,7 @@ public class MpGameManager : MonoBehaviour
 		   for(int k=0; k < upperDots.Count; k++){
 		       while(myGrid[rlt] == upperDots[k].myPos){ //if random value is equal to one of the dotPosition
 		           rlt = Random.Range(gridBottomLimit,myGrid.Count); //re-randomize
+		           k = 0; //recheck the new cell against every dot
 		       }
 		   }
 		   gridID = rlt;
@@ -290,6 +293,7 @@ public class MpGameManager : MonoBehaviour
 
 //methods to check if the clicked dot or dots are correct
 	void checkUpperDots(MpDots pressedDot){
+		if(!isUpperActive || pressedDot.isDone) return;
 		if(pressedDot.myColor == upperColor){
 			pressedDot.setToGood();
 			upperScore ++;

@@ -16,9 +16,9 @@ public class RandomImageSelector : MonoBehaviour
 	{
 		Image image = GetComponent<Image>();
 
-		// Rounding up a float in 0 to Length-1 keeps the index inside the array. At least one
+		// The int Range excludes its max, so every sprite is equally likely. At least one
 		// sprite is needed.
-		int index = Mathf.CeilToInt(Random.Range(0f, sprites.Length - 1f));
+		int index = Random.Range(0, sprites.Length);
 		Sprite sprite = sprites[index];
 
 		image.overrideSprite= sprite;

@@ -234,11 +234,11 @@ public class ClassicTests
     }
 
     [Theory]
-    [InlineData(1, 2, 1, 1, 3.5f, 9)]
-    [InlineData(4, 3, 1, 2, 3.75f, 12)]
-    [InlineData(32, 7, 2, 2, 4.75f, 24)]
-    [InlineData(67, 13, 8, 10, 6.25f, 42)]
-    [InlineData(200, 31, 20, 30, 10.75f, 96)]
+    [InlineData(1, 2, 1, 1, 3.5f, 3.5f)]
+    [InlineData(4, 3, 1, 2, 3.75f, 3.75f)]
+    [InlineData(32, 7, 2, 2, 4.75f, 4.75f)]
+    [InlineData(67, 13, 8, 10, 6.25f, 6.25f)]
+    [InlineData(200, 31, 20, 30, 10.75f, 10.75f)]
     public void DifficultyComesInBandsWithTimersThatGrowWithTheDots(int round, int dots, int fewest, int most, float memorize, float pick)
     {
         using var play = new Play("MainMenu");

@@ -105,6 +105,9 @@ public class LevelTests
         Object.FindObjectOfType<LevelScreenManager>().SetLevelFailedScreen();
         var steps = Enumerable.Range(1, 10).Select(i => Play.Get<Image>("ProgressStep" + i).sprite.name).ToArray();
         Assert.Equal(Enumerable.Repeat("progress done", 6).Concat(Enumerable.Repeat("progress to do", 4)), steps);
+        GameManager.instance.totalRoundsInLevel = 8;
+        Object.FindObjectOfType<LevelScreenManager>().SetLevelFailedScreen();
+        Assert.Equal("progress to do", Play.Get<Image>("ProgressStep3").sprite.name);
     }
 
     [Fact]

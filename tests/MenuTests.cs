@@ -172,6 +172,9 @@ public class MenuTests
             Assert.DoesNotContain("Tapdaq", play.Log);
             play.Wait(0.2f);
             Assert.Contains("Tapdaq: showing interstitial ad", play.Log);
+            AdsSingleton.Show();
+            Engine.Quit();
+            Assert.Equal(2, PlayerPrefs.GetInt(AdsSingleton.initialFreeSessionsKey));
         }
 
         using var again = new Play("MainMenu", ("showTapDaq", 1));

@@ -10,12 +10,12 @@ public class MultiplayerTests
     static MpGameManager Mp => Object.FindObjectOfType<MpGameManager>();
 
     /// <summary>The Multiplayer scene from the menu, started; each half's colour is shown 1.5 s later.</summary>
-    static Play Start()
+    static Play Start(int seed = 3)
     {
         var play = new Play("MainMenu");
         play.Click("Multiplayer");
         Assert.Equal("Multiplayer", Engine.SceneName);
-        UnityEngine.Random.seed = 3;
+        UnityEngine.Random.seed = seed;
         play.Click("Start", 1.6f);
         return play;
     }
@@ -25,13 +25,14 @@ public class MultiplayerTests
     [Fact]
     public void EachHalfGetsItsOwnDotsThenItsColourAndTheDotsHide()
     {
-        using var play = Start();
+        using var play = Start(45);
         Assert.Equal(25, Mp.myGrid.Count);
         Assert.All(Mp.myGrid.Take(15), cell => Assert.InRange(cell.y, -4, -2));
         Assert.All(Mp.myGrid.Skip(15), cell => Assert.InRange(cell.y, 2, 3));
         foreach (var (dots, zone, side) in new[] { (Mp.bottomDots, Mp.bottomZone, global::zone.bottom), (Mp.upperDots, Mp.upperZone, global::zone.upper) })
         {
             Assert.InRange(dots.Count, 2, 4);
+            Assert.Equal(dots.Count, dots.Select(d => d.myPos).Distinct().Count());
             Assert.All(dots, d => Assert.Equal(side, d.myZone));
             Assert.All(dots, d => Assert.Equal(side == global::zone.bottom, d.myPos.y < 0));
             Assert.All(dots, d => Assert.Null(d.GetComponent<Dot>()));
@@ -45,13 +46,17 @@ public class MultiplayerTests
     [Fact]
     public void ARightTapScoresAWrongTapCostsAHeartAndAFoundColourBringsANewSet()
     {
-        using var play = Start();
+        using var play = Start(6);
         var targets = Targets(Mp.bottomDots, Mp.bottomColor).ToList();
-        foreach (var dot in targets) play.Tap(dot.myPos);
+        var upper = Targets(Mp.upperDots, Mp.upperColor).ToList();
+        foreach (var dot in targets.Concat(upper).SelectMany(d => new[] { d, d })) play.Tap(dot.myPos);
         Assert.All(targets, d => Assert.Equal(Color.white, d.GetComponent<SpriteRenderer>().color));
         Assert.Equal(targets.Count, Mp.bottomScore);
+        Assert.Equal(upper.Count, Mp.upperScore);
         Assert.False(Mp.isBottomActive);
-        play.Wait(2.6f);
+        play.Wait(1.1f);
+        foreach (var dot in Mp.bottomDots) play.Tap(dot.transform.position);
+        play.Wait(1.5f);
         Assert.DoesNotContain(targets[0], Mp.bottomDots);
         Assert.True(Mp.isBottomActive);
         Assert.Equal(3, Mp.bottomLives);
@@ -59,7 +64,7 @@ public class MultiplayerTests
         var wrong = Mp.upperDots.First(d => d.myColor != Mp.upperColor);
         play.Tap(wrong.myPos);
         Assert.Equal(2, Mp.upperLives);
-        Assert.Equal(0, Mp.upperScore);
+        Assert.Equal(upper.Count, Mp.upperScore);
         play.Wait(0.6f);
         Assert.Equal(Vector3.zero, GameObject.Find("UpperHeart3").transform.localScale);
     }
@@ -83,6 +88,9 @@ public class MultiplayerTests
         using var play = Start();
         foreach (var dot in Targets(Mp.bottomDots, Mp.bottomColor)) play.Tap(dot.myPos);
         int score = Mp.bottomScore;
+        play.Until(() => Mp.upperLives == 0, 40);
+        foreach (var dot in Mp.upperDots) play.Tap(dot.myPos);
+        Assert.Equal(0, Mp.upperLives);
         play.Until(() => Mp.bottomLives == 0 && Mp.upperLives == 0, 40);
         play.Wait(0.1f);
         Assert.Equal(score + " dots!", Play.Text("BottomMessage"));

@@ -1,4 +1,5 @@
 using System.Globalization;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -36,6 +37,8 @@ public class StartTests
         Assert.Equal(2000, Object.FindObjectOfType<RainController>().GetComponent<ParticleSystem>().emissionRate);
         Assert.Equal("Popping Animation", Play.Get<Animator>("Settings").state);
         Assert.Equal(2, PlayerPrefs.GetInt("LaunchCount"));
+        var characters = Enumerable.Range(0, 10).Select(seed => { Random.seed = seed; Engine.Load("MainMenu"); return Play.Get<Image>("Character").overrideSprite.name; });
+        Assert.Equal(3, characters.Distinct().Count());
     }
 
     [Theory]
