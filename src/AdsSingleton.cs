@@ -77,7 +77,7 @@ public class AdsSingleton : MonoBehaviour {
 	}
 
 	public static void showVideoAds() {
-		sheowAdsWhenReady ();
+		showAdsWhenReady ();
 	}
 
     void initializeUnityAds(string id)
@@ -85,7 +85,7 @@ public class AdsSingleton : MonoBehaviour {
         Advertisement.Initialize(id, false);
     }
 
-    public static void sheowAdsWhenReady()
+    public static void showAdsWhenReady()
     {
         // If no ad is ready, nothing is shown, but callers still record the show time.
         if (Advertisement.IsReady())

@@ -93,7 +93,7 @@ public class LevelScreenManager : MonoBehaviour
 	}
 
 	//Setting the Level COMPLETE screen with Level, awaits, and Human head
-	public void SetLevelSuccesScreen () 
+	public void SetLevelSuccessScreen () 
 	{
 		// Levels start at 1 and arrays at 0, so level 1 reads index 0. A level outside 1 to 11
 		// throws IndexOutOfRangeException below.

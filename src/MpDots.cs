@@ -5,7 +5,7 @@ public class MpDots : MonoBehaviour {
 	public zone myZone;
 	public Color myColor;
 	public Vector2 myPos;
-	public Vector2 spawPos;
+	public Vector2 spawnPos;
 
 	public bool isDone = false;
 	public bool isIgnored = false;
@@ -33,7 +33,7 @@ public class MpDots : MonoBehaviour {
 	public void removeDot(){
 
 		// Moves back to the spawn position over 5 seconds; the object is not destroyed.
-		iTween.MoveTo(gameObject, spawPos, 5.0f);
+		iTween.MoveTo(gameObject, spawnPos, 5.0f);
 	}
 
 	void killMe(){

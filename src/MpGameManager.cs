@@ -424,7 +424,7 @@ public class MpGameManager : MonoBehaviour
 		Destroy(dot.GetComponent<Dot>());
 		dot.AddComponent<MpDots>();//Add MpDots component
 
-		dot.GetComponent<MpDots>().spawPos = spawnLocation;
+		dot.GetComponent<MpDots>().spawnPos = spawnLocation;
 		dot.GetComponent<MpDots>().myPos = myGrid[gridID];
 		iTween.MoveTo(dot,myGrid[gridID],dotAnimateTimer);
 	}

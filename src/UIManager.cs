@@ -73,7 +73,7 @@ public class UIManager : MonoBehaviour {
         rewardAds.checkAdAvailability();
 
         // Store a screenshot of the game before pausing and present it in the game over screen
-        StoreScreenshoot();
+        StoreScreenshot();
 	}
 	
 	public void RestartGame()                   // Restart the game
@@ -148,10 +148,10 @@ public class UIManager : MonoBehaviour {
 		}
 		
 		levelCompletePanel.SetActive (true);
-		lsm.SetLevelSuccesScreen ();
+		lsm.SetLevelSuccessScreen ();
 
         // Store a screenshot of the game before pausing and present it in the game over screen
-        StoreScreenshoot();
+        StoreScreenshot();
         AdsSingleton.Show();
 	}
 	public void LevelFailed()                                                       // Show level failed-screen
@@ -166,7 +166,7 @@ public class UIManager : MonoBehaviour {
 	}
 	#endregion
 	#region Screenshot
-	private void StoreScreenshoot()
+	private void StoreScreenshot()
 	{
 		StartCoroutine (ScreenshotHandler.Save ("Screenshot.png", "MyScreenshots"));
 	}
