@@ -715,8 +715,8 @@ public class GameManager : MonoBehaviour {
 	int BetterRandom( int start, int end ) {
 		bool pickHighValue = UnityEngine.Random.value > 0.5f;
 		// Converting the ints through strings only turns them into floats. The value is unchanged.
-		float temRandom = UnityEngine.Random.Range( float.Parse(start.ToString()), float.Parse(end.ToString()));
-		return pickHighValue ? Mathf.CeilToInt( temRandom) : Mathf.FloorToInt( temRandom );
+		float randomValue = UnityEngine.Random.Range( float.Parse(start.ToString()), float.Parse(end.ToString()));
+		return pickHighValue ? Mathf.CeilToInt( randomValue) : Mathf.FloorToInt( randomValue );
 	}
 
 

@@ -35,7 +35,7 @@ public class MainMenuManager : MonoBehaviour, IStoreListener
 
 	public float buttonTimer = 0.7f;	// Pause time for the button clicks
 
-	private static System.Action<bool> li;	//Lambda action to be attached to restoring purchase
+	private static System.Action<bool> restoreAction;	//Lambda action to be attached to restoring purchase
 
 	private string removeAdsProductIdIos = "com.alvaro.memdot.noads";					//iOS remove Ad PID
 	private string removeAdsProductIdAndroid = "com.calmero.memdot.noads";					//Android remove ad PID

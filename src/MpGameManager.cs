@@ -128,16 +128,16 @@ public class MpGameManager : MonoBehaviour
 		int gridID = Random.Range(0,gridBottomLimit);
 		while(i< dotCount){
 		    createDot(gridID,bottomDots);
-		   int rlt = Random.Range(0,gridBottomLimit);
+		   int nextGridID = Random.Range(0,gridBottomLimit);
 		   for(int k=0; k < bottomDots.Count; k++){
 		       // The half must have more free cells than dots to place, or this re-roll never
 		       // ends.
-		       while(myGrid[rlt] == bottomDots[k].myPos){ //if random value is equal to one of the dotPosition
-		           rlt = Random.Range(0,gridBottomLimit); //re-randomize
+		       while(myGrid[nextGridID] == bottomDots[k].myPos){ //if random value is equal to one of the dotPosition
+		           nextGridID = Random.Range(0,gridBottomLimit); //re-randomize
 		           k = 0; //recheck the new cell against every dot
 		       }
 		   }
-		   gridID = rlt;
+		   gridID = nextGridID;
 		   i++;
 		}
 
@@ -258,14 +258,14 @@ public class MpGameManager : MonoBehaviour
 		int gridID = Random.Range(gridBottomLimit,myGrid.Count);
 		while(i< dotCount){
 		    createDot(gridID,upperDots);
-		   int rlt = Random.Range(gridBottomLimit,myGrid.Count);
+		   int nextGridID = Random.Range(gridBottomLimit,myGrid.Count);
 		   for(int k=0; k < upperDots.Count; k++){
-		       while(myGrid[rlt] == upperDots[k].myPos){ //if random value is equal to one of the dotPosition
-		           rlt = Random.Range(gridBottomLimit,myGrid.Count); //re-randomize
+		       while(myGrid[nextGridID] == upperDots[k].myPos){ //if random value is equal to one of the dotPosition
+		           nextGridID = Random.Range(gridBottomLimit,myGrid.Count); //re-randomize
 		           k = 0; //recheck the new cell against every dot
 		       }
 		   }
-		   gridID = rlt;
+		   gridID = nextGridID;
 		   i++;
 		}
 
@@ -369,21 +369,21 @@ public class MpGameManager : MonoBehaviour
 
 	//fills the posArray and saves the positions
 	void fillPosArray(){
-		// Columns -1, 0 and 1 are skipped to leave a middle gap. That leaves 5 columns of 5 rows,
+		// Rows -1, 0 and 1 are skipped to leave a middle gap. That leaves 5 rows of 5 columns,
 		// 25 cells: first 15 with y from -4 to -2, then 10 with y 2 and 3.
-		for(int col = -4;col <= 3;col ++){
-			for(int row = -2;row<=2;row++){
-				if(col != 0 && col != -1 && col != 1){
-					myGrid.Add(new Vector2(row,col));
+		for(int y = -4;y <= 3;y ++){
+			for(int x = -2;x<=2;x++){
+				if(y != 0 && y != -1 && y != 1){
+					myGrid.Add(new Vector2(x,y));
 				}
 			}
 		}
 	}
 
 	void createDot(int gridID, List<MpDots> ls){
-		int rlt = Random.Range(0,dotsPrefabs.Length); //randomize which dot we want to instantiate
+		int randomPrefab = Random.Range(0,dotsPrefabs.Length); //randomize which dot we want to instantiate
 
-		GameObject obj = Instantiate(dotsPrefabs[rlt],Vector3.zero,Quaternion.identity) as GameObject; //instantiate the dot under thos Vector3 and Rotation
+		GameObject obj = Instantiate(dotsPrefabs[randomPrefab],Vector3.zero,Quaternion.identity) as GameObject; //instantiate the dot under thos Vector3 and Rotation
 
 		// PlaceDot adds the MpDots component, so it must run before the component is fetched for
 		// the list.
@@ -395,26 +395,26 @@ public class MpGameManager : MonoBehaviour
 	public void PlaceDot(GameObject dot, int gridID){
         // orthographicSize is half the view height. Doubling it puts the spawn point outside the
         // visible area.
-        float screenWidth = Camera.main.orthographicSize*2;//length of an edge
+        float screenHeight = Camera.main.orthographicSize*2;//length of an edge
 
         Vector2 spawnLocation = Vector2.zero;
-        int rlt = Random.Range(0,4);
-        switch (rlt)
+        int side = Random.Range(0,4);
+        switch (side)
         {
                 case 0:
-                spawnLocation = new Vector2(0f,screenWidth);
+                spawnLocation = new Vector2(0f,screenHeight);
                 break;
                 case 1:
-                spawnLocation = new Vector2(0f,-screenWidth);
+                spawnLocation = new Vector2(0f,-screenHeight);
                 break;
                 case 2:
-                spawnLocation = new Vector2(-screenWidth,0f);
+                spawnLocation = new Vector2(-screenHeight,0f);
                 break;
                 case 3:
-                spawnLocation = new Vector2(screenWidth,0f);
+                spawnLocation = new Vector2(screenHeight,0f);
                 break;
                 default:
-                spawnLocation = new Vector2(screenWidth,0f);
+                spawnLocation = new Vector2(screenHeight,0f);
                 break;
         }
 

@@ -23,12 +23,12 @@ public class Progress : MonoBehaviour
 		int i;
 
 		// value is a 0 to 1 fraction. With 10 images, 0.55 activates the first 5.
-		int images2render = Mathf.FloorToInt(value * images.Length);
+		int imagesToRender = Mathf.FloorToInt(value * images.Length);
 
 		for(i = 0; i < images.Length; i++)
 		{
 			Image image = images[i];
-			image.sprite = i < images2render ? activeImage : disabledImage;
+			image.sprite = i < imagesToRender ? activeImage : disabledImage;
 		}
 	}
 }

@@ -21,9 +21,9 @@ public class ReviewManager : MonoBehaviour
 	/// </summary>
 	public void ShowReviewScreen(System.Action action)
 	{
-		var gc = GameManager.instance.LaunchCount;
+		var launchCount = GameManager.instance.LaunchCount;
 		var saveCounter = PlayerPrefs.GetInt (REVIEW_SCREEN_COUNTER, 0);
-		if (saveCounter >= maxShowCounter || gc < minGameStarts)
+		if (saveCounter >= maxShowCounter || launchCount < minGameStarts)
 		{
 			action ();
 		}

@@ -168,12 +168,12 @@ public class SoundManager : MonoBehaviour
 			}
 		}
 		// The slider handle needs an ImageButtonOverlay component.
-		var h = slider.handleRect.GetComponent<ImageButtonOverlay>();
+		var handleOverlay = slider.handleRect.GetComponent<ImageButtonOverlay>();
 
 		if(IsMusicMute)
-			h.SetDisabled();
+			handleOverlay.SetDisabled();
 		else
-			h.SetEnabled();
+			handleOverlay.SetEnabled();
 
 	}
 	//sets the isMute value to the player prefs	
@@ -182,12 +182,12 @@ public class SoundManager : MonoBehaviour
 		int sliderValue = Mathf.RoundToInt (slider.value);
 		IsSFXMute = sliderValue == 1 ? true : false;
 
-		var h = slider.handleRect.GetComponent<ImageButtonOverlay>();
+		var handleOverlay = slider.handleRect.GetComponent<ImageButtonOverlay>();
 
 		if(IsSFXMute)
-			h.SetDisabled();
+			handleOverlay.SetDisabled();
 		else
-			h.SetEnabled();
+			handleOverlay.SetEnabled();
 	}
 	#endregion
 	#region iOS sound transition, music now

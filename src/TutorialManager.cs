@@ -16,7 +16,7 @@ public class TutorialManager : MonoBehaviour {
 	public Text instructionText;
 	public Text skipTutorialText;
 	
-	Color insColor;
+	Color instructionColor;
 	Color transparentColor;
 	
 	public GameObject PlayScreen;
@@ -48,7 +48,7 @@ public class TutorialManager : MonoBehaviour {
         }
 		StartCoroutine(StartTutorial());
 		
-		insColor = new Color (instructionText.color.r, instructionText.color.g, instructionText.color.b, 1f);
+		instructionColor = new Color (instructionText.color.r, instructionText.color.g, instructionText.color.b, 1f);
 		transparentColor = instructionText.color;
 		
 		GameManager.instance.isTutorial = true;
@@ -67,7 +67,7 @@ public class TutorialManager : MonoBehaviour {
 			timeElapsed += Time.deltaTime;
 			t = timeElapsed/GameManager.instance.colorTimer;
 			
-			instructionText.color = Color.Lerp(instructionText.color, insColor, t);
+			instructionText.color = Color.Lerp(instructionText.color, instructionColor, t);
 			yield return null;
 		}
 		
@@ -133,7 +133,7 @@ public class TutorialManager : MonoBehaviour {
 			timeElapsed += Time.deltaTime;
 			t = timeElapsed/GameManager.instance.colorTimer;
 			
-			instructionText.color = Color.Lerp(instructionText.color, insColor, t);
+			instructionText.color = Color.Lerp(instructionText.color, instructionColor, t);
 			yield return null;
 		}
 		
