@@ -42,7 +42,7 @@ public class GPGscript : MonoBehaviour {
 				mWaitingForAuth = false;
 				if (success) {
 					mStatusText = "Welcome " + Social.localUser.userName;
-					string g = GooglePlayGames.PlayGamesPlatform.Instance.GetToken();
+					GooglePlayGames.PlayGamesPlatform.Instance.GetToken();
 				}
 				else {
 					mStatusText="Authentication failed.";
@@ -63,7 +63,7 @@ public class GPGscript : MonoBehaviour {
 				mWaitingForAuth = false;
 				if (success) {
 					mStatusText = "Welcome " + Social.localUser.userName;
-					string g = GooglePlayGames.PlayGamesPlatform.Instance.GetToken();
+					GooglePlayGames.PlayGamesPlatform.Instance.GetToken();
 					Debug.Log("GOOGLE : SUCCESS");
 					UpdateLeaderboardScore(score);
 				}
@@ -82,10 +82,8 @@ public class GPGscript : MonoBehaviour {
 		}
 	}
 	public void UpdateLeaderboardScore(int score) {
-		// The leaderboard API takes a long, so the int score is widened.
-		long v = score;
 		if (Social.localUser.authenticated) {
-		Social.ReportScore(v, leaderboardID, (bool success) =>  {
+		Social.ReportScore(score, leaderboardID, (bool success) =>  {
 			Debug.Log(success ? "Reported score successfully" : "Failed to report score");
 		});
 		}

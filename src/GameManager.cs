@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 using SmartLocalization;
 using System.Linq;
-using System.Collections.Generic;
 
 /// <summary>
 /// Persistent game controller. It owns the round flow: build the board, memorise, pick, then
@@ -188,7 +187,7 @@ public class GameManager : MonoBehaviour {
 			int randomHand = UnityEngine.Random.Range (0, hands.Length);
 			int randomRotation = UnityEngine.Random.Range (0, handRotations.Length);
 
-			GameObject hand = Instantiate (hands [randomHand], Vector3.zero, Quaternion.Euler (0, 0, handRotations [randomRotation])) as GameObject;
+			GameObject hand = Instantiate (hands [randomHand], Vector3.zero, Quaternion.Euler (0, 0, handRotations [randomRotation]));
 
 			yield return new WaitForSeconds (handsTimer);
 			yield return new WaitForSeconds (colorTimer / 2);
@@ -226,7 +225,7 @@ public class GameManager : MonoBehaviour {
 		// is also decremented here, which leaves only the number of non-active dots for the next
 		// loop.
 		while (activeCount > 0) {
-			GameObject activeDot = Instantiate (dots [randomDotIndex], Vector3.zero, Quaternion.identity) as GameObject;
+			GameObject activeDot = Instantiate (dots [randomDotIndex], Vector3.zero, Quaternion.identity);
 			int randomPosition = UnityEngine.Random.Range (0, gridPoints.Count);
 			PlaceDot (activeDot, randomPosition);
 
@@ -247,7 +246,7 @@ public class GameManager : MonoBehaviour {
 				randomDot = UnityEngine.Random.Range(0, dots.Length);
 			}
 
-			GameObject otherDot = Instantiate (dots [randomDot], Vector3.zero, Quaternion.identity) as GameObject;
+			GameObject otherDot = Instantiate (dots [randomDot], Vector3.zero, Quaternion.identity);
 
 			// While more than two dots remain, the decoys are placed in same-coloured pairs. With
 			// 4 decoys left: a pair is placed, then one, then one, and the last two may have
@@ -259,7 +258,7 @@ public class GameManager : MonoBehaviour {
 				gridPoints.RemoveAt (randomPosition);
 				dotCount -= 1;
 
-				GameObject newOtherDot = Instantiate (dots [randomDot], Vector3.zero, Quaternion.identity) as GameObject;
+				GameObject newOtherDot = Instantiate (dots [randomDot], Vector3.zero, Quaternion.identity);
 				randomPosition = UnityEngine.Random.Range (0, gridPoints.Count);
 				PlaceDot (newOtherDot, randomPosition);
 				gridPoints.RemoveAt (randomPosition);
@@ -559,7 +558,7 @@ public class GameManager : MonoBehaviour {
 		GameObject character = Instantiate (
 			highscoreCharacters [randomCharacter], 
 			characterPosition,
-			Quaternion.identity) as GameObject;
+			Quaternion.identity);
 
 		iTween.ScaleFrom (character, Vector3.zero, colorTimer);
 
@@ -605,7 +604,7 @@ public class GameManager : MonoBehaviour {
 		Text scoreText = GameObject.Find ("ScoreText").GetComponent<Text> ();
 		Image pauseImage = GameObject.Find ("PauseButton").GetComponentInChildren<Image> ();
 
-		GameObject.Find ("ScoreText").GetComponent<Text> ().text = score.ToString ();
+		scoreText.text = score.ToString ();
 
 		yield return new WaitForSeconds (dotTimer);
 
@@ -714,8 +713,8 @@ public class GameManager : MonoBehaviour {
 	/// </summary>
 	int BetterRandom( int start, int end ) {
 		bool pickHighValue = UnityEngine.Random.value > 0.5f;
-		// Converting the ints through strings only turns them into floats. The value is unchanged.
-		float randomValue = UnityEngine.Random.Range( float.Parse(start.ToString()), float.Parse(end.ToString()));
+		// The ints are cast to floats so that the float Range, which includes end, is used.
+		float randomValue = UnityEngine.Random.Range( (float)start, (float)end);
 		return pickHighValue ? Mathf.CeilToInt( randomValue) : Mathf.FloorToInt( randomValue );
 	}
 

@@ -143,7 +143,7 @@ public class MpGameManager : MonoBehaviour
 
 		for(int u = 0; u < bottomDots.Count; u++){
 			// Touch routing reads myZone to decide which player's check runs.
-			bottomDots[u].GetComponent<MpDots>().myZone = zone.bottom;
+			bottomDots[u].myZone = zone.bottom;
 		}
 		// This is called by name, so renaming the method silently breaks it. The 1.5 s leaves time
 		// for the dots to fly in before they are hidden.
@@ -206,7 +206,7 @@ public class MpGameManager : MonoBehaviour
 		bottomChrono += Time.deltaTime;
 		// With globalGuessingTime 3, after 1.5 s this is 0.5 and the bar is half full. It must be
 		// positive.
-		bottomTimerPercentage = (((bottomChrono)/ globalGuessingTime));
+		bottomTimerPercentage = bottomChrono / globalGuessingTime;
 		bottomTimerImage.fillAmount = 1-bottomTimerPercentage;
 
 		if(bottomTimerPercentage > 1){
@@ -270,7 +270,7 @@ public class MpGameManager : MonoBehaviour
 		}
 
 		for(int u = 0; u < upperDots.Count; u++){
-			upperDots[u].GetComponent<MpDots>().myZone = zone.upper;
+			upperDots[u].myZone = zone.upper;
 		}
 		Invoke("setUpperColor",1.5f);
 	}
@@ -325,7 +325,7 @@ public class MpGameManager : MonoBehaviour
 
 	void doUpperTimer(){
 		upperChrono += Time.deltaTime;
-		upperTimerPercentage = (((upperChrono)/ globalGuessingTime));
+		upperTimerPercentage = upperChrono / globalGuessingTime;
 		upperTimerImage.fillAmount = 1-upperTimerPercentage;
 
 		if(upperTimerPercentage > 1){
@@ -383,7 +383,7 @@ public class MpGameManager : MonoBehaviour
 	void createDot(int gridID, List<MpDots> ls){
 		int randomPrefab = Random.Range(0,dotsPrefabs.Length); //randomize which dot we want to instantiate
 
-		GameObject obj = Instantiate(dotsPrefabs[randomPrefab],Vector3.zero,Quaternion.identity) as GameObject; //instantiate the dot under thos Vector3 and Rotation
+		GameObject obj = Instantiate(dotsPrefabs[randomPrefab],Vector3.zero,Quaternion.identity); //instantiate the dot under thos Vector3 and Rotation
 
 		// PlaceDot adds the MpDots component, so it must run before the component is fetched for
 		// the list.

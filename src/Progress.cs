@@ -20,12 +20,10 @@ public class Progress : MonoBehaviour
 
 	public void SetPosition(float value)
 	{
-		int i;
-
 		// value is a 0 to 1 fraction. With 10 images, 0.55 activates the first 5.
 		int imagesToRender = Mathf.FloorToInt(value * images.Length);
 
-		for(i = 0; i < images.Length; i++)
+		for(int i = 0; i < images.Length; i++)
 		{
 			Image image = images[i];
 			image.sprite = i < imagesToRender ? activeImage : disabledImage;

@@ -180,7 +180,7 @@ public class SoundManager : MonoBehaviour
 	public void SetSFX (Slider slider) 
 	{
 		int sliderValue = Mathf.RoundToInt (slider.value);
-		IsSFXMute = sliderValue == 1 ? true : false;
+		IsSFXMute = sliderValue == 1;
 
 		var handleOverlay = slider.handleRect.GetComponent<ImageButtonOverlay>();
 

@@ -87,7 +87,7 @@ public class TutorialManager : MonoBehaviour {
 
 		while(GameManager.instance.activeCount > 0)
 		{
-			GameObject activeDot = Instantiate(GameManager.instance.dots[randomDotIndex], Vector3.zero, Quaternion.identity) as GameObject;
+			GameObject activeDot = Instantiate(GameManager.instance.dots[randomDotIndex], Vector3.zero, Quaternion.identity);
 			int randomPosition = Random.Range(0,GameManager.instance.gridPoints.Count);
 			GameManager.instance.PlaceDot(activeDot, randomPosition);
 			// Removing the used grid point keeps two dots from sharing a position.
@@ -105,7 +105,7 @@ public class TutorialManager : MonoBehaviour {
 			{
 				randomDot = Random.Range(0, GameManager.instance.dots.Length);
 			}
-			GameObject otherDot = Instantiate(GameManager.instance.dots[randomDot], Vector3.zero, Quaternion.identity) as GameObject;
+			GameObject otherDot = Instantiate(GameManager.instance.dots[randomDot], Vector3.zero, Quaternion.identity);
 			int randomPosition = Random.Range(0,GameManager.instance.gridPoints.Count);
 			GameManager.instance.PlaceDot(otherDot, randomPosition);
 			GameManager.instance.gridPoints.RemoveAt(randomPosition);
