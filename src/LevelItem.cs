@@ -13,28 +13,28 @@ public class LevelItem : MonoBehaviour {
     public int itemLevel = 1;
     private bool isLocked = true;
 
-    private Image sp;
+    private Image image;
 
     void Start()
     {
         // With no saved level, the player starts at level 1.
         int currentLevel = PlayerPrefs.GetInt("Level",1);
-        sp = GetComponent<Image>();
+        image = GetComponent<Image>();
         // An item below the current level is passed, the item equal to it is active, and any
         // higher item is locked.
         if (currentLevel == itemLevel)
         {
             isLocked = false;
-            sp.sprite = activeSprite;
+            image.sprite = activeSprite;
         } else if (currentLevel > itemLevel)
         {
             isLocked = false;
-            sp.sprite = passedSprite;
+            image.sprite = passedSprite;
         }
         else
         {
             isLocked = true;
-            sp.sprite = graySprite;
+            image.sprite = graySprite;
         }
 
         if (isLocked)
